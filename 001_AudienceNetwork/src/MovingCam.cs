@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no behaviour; both Unity callbacks are empty.
+/// </summary>
+public class MovingCam : MonoBehaviour {
+    
+    void Start () {
+        
+    }
+
+    void Update () {
+	}
+}
