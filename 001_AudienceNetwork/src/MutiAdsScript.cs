@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// _ShowAds does nothing, so callers get no effect from it.
+/// _ShowAds shows the interstitial that AdMobBannerInterstitial on the same object loads.
 /// </summary>
 public class MutiAdsScript : MonoBehaviour {
 
@@ -11,5 +11,6 @@ public class MutiAdsScript : MonoBehaviour {
 	}
 
 	public void _ShowAds(){
+		GetComponent<AdMobBannerInterstitial>().ShowBanner();
 	}
 }
