@@ -202,12 +202,14 @@ namespace UnityEngine
         {
             Time.deltaTime = dt;
             Time.time += dt;
-            var live = Object.FindObjectsOfType<MonoBehaviour>().Where(b => b.enabled).ToList();
-            foreach (var behaviour in live.Where(b => !b.started))
-            {
-                behaviour.started = true;
-                Call(behaviour, "Start");
-            }
+            List<MonoBehaviour> live;
+            // Behaviours made by a Start start in the same frame.
+            while ((live = Object.FindObjectsOfType<MonoBehaviour>().Where(b => b.enabled).ToList()).Any(b => !b.started))
+                foreach (var behaviour in live.Where(b => !b.started))
+                {
+                    behaviour.started = true;
+                    Call(behaviour, "Start");
+                }
             live.ForEach(b => Call(b, "FixedUpdate"));
             foreach (var body in Object.FindObjectsOfType<Rigidbody>()) body.transform.position += body.velocity * dt;
             live.ForEach(b => Call(b, "Update"));
