@@ -216,7 +216,7 @@ namespace UnityEngine
             foreach (var timer in timers.Where(t => t.at <= Time.time).OrderBy(t => t.at).ToList())
             {
                 timers.Remove(timer);
-                if (timer.owner == null || objects.Contains(timer.owner.gameObject)) timer.run();
+                timer.run();
             }
             foreach (var obj in destroyed.ToList()) Remove(obj);
             destroyed.Clear();
