@@ -242,12 +242,14 @@ public class JobsTests
     [Fact]
     public void ProgressSavedByOneRunIsReadByTheNext()
     {
-        var first = Play(Catch);
+        var first = Play(Catch.Append("press Core _CloseInfo").ToArray());
         var next = Example.Build();
         Assert.NotSame(first, next);
         Assert.Equal(2, next._BallCounter);
         Assert.Equal(first._UnlockData, next._UnlockData);
         Assert.Equal(1, next._UnlockData.Sum());
+        Do("press Core _CloseInfo");
+        Assert.Equal(2, PlayerPrefs.GetInt("isDone_Tutorial"));
     }
 
     [Fact]
