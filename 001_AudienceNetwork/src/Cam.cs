@@ -190,8 +190,8 @@ public class Cam : MonoBehaviour
 
         _UpdateData();
 
-        // The key defaults to 0, so the tutorial text shows on a first launch.
         _TutorialCount = PlayerPrefs.GetInt("isDone_Tutorial", _TutorialCount);
+        // The key defaults to 0, so the tutorial text shows on a first launch.
         if (PlayerPrefs.GetInt("isDone_Tutorial") <= 3)
         {
             _RadarText.SetActive(true);
