@@ -223,7 +223,7 @@ public class Cam : MonoBehaviour
 
         for (int i = 0; i <= _ObjectData.Count - 1; i++)
         {
-            var Pic = (GameObject)Instantiate(_CollectionObject, Vector3.zero, Quaternion.identity);
+            var Pic = Instantiate(_CollectionObject, Vector3.zero, Quaternion.identity);
             // Setting parent keeps the world scale, so the local scale is reset to 1 below.
             Pic.transform.parent = _Collection.transform;
             Pic.GetComponent<Image>().sprite = _ObjectData[i]._pic;
@@ -251,7 +251,7 @@ public class Cam : MonoBehaviour
     {
         // The integer Random.Range excludes its max, so any grid cell can be picked. _Grid must
         // not be empty.
-        var Go = (GameObject)Instantiate(_PrefabObject, _Grid[Random.Range(0, _Grid.Length)].transform.position, Quaternion.identity);
+        var Go = Instantiate(_PrefabObject, _Grid[Random.Range(0, _Grid.Length)].transform.position, Quaternion.identity);
 
         Go.transform.parent = _Player.transform;
         Go.GetComponent<CatchObject>()._Pic.GetComponent<SpriteRenderer>().sprite = _ObjectData[_GetObjectId]._pic;
