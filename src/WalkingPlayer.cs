@@ -34,8 +34,6 @@ public class WalkingPlayer : MonoBehaviour {
                 {
                     // Rayが当たった3D位置を取得
                     Vector3 point = ray.GetPoint(enter);
-                    // Planeの位置から、Rayの当たった3D位置までの方向
-                    Quaternion t = Quaternion.LookRotation(point - transform.position);
 
                     // Height is fixed at 20; Lerp moves a fraction speed*deltaTime toward the
                     // point each step, so higher speed pans faster.
