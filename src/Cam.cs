@@ -227,7 +227,7 @@ public class Cam : MonoBehaviour
             // Setting parent keeps the world scale, so the local scale is reset to 1 below.
             Pic.transform.parent = _Collection.transform;
             Pic.GetComponent<Image>().sprite = _ObjectData[i]._pic;
-            Pic.transform.localScale = new Vector3(1, 1, 1);
+            Pic.transform.localScale = Vector3.one;
             // Only the value 1 counts as unlocked. Any other value shows a black silhouette and
             // "???".
             if (_ObjectData[i]._unlock != 1)

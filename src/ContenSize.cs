@@ -7,7 +7,7 @@ public class ContenSize : MonoBehaviour
     {
         // Content height grows 55 units per entry in _ObjectData, so ten entries give 550.
         this.GetComponent<RectTransform>().sizeDelta = new Vector2(0, _Core.GetComponent<Cam>()._ObjectData.Count * 55);
-        this.GetComponent<RectTransform>().position = new Vector3(0, 0, 0);
+        this.GetComponent<RectTransform>().position = Vector3.zero;
     }
 
     void Update()

@@ -133,7 +133,7 @@ namespace UnityEngine
         Transform _parent;
         internal List<Transform> children = new List<Transform>();
         public Quaternion rotation = Quaternion.identity;
-        public Vector3 localScale = new Vector3(1, 1, 1);
+        public Vector3 localScale = Vector3.one;
 
         public Vector3 position
         {
