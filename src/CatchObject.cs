@@ -16,7 +16,7 @@ public class CatchObject : MonoBehaviour
     public int _Id;
     GameObject _Core;
 
-    private float _RandomText;
+    private float _TextTimer;
     public GameObject _3DText;
     
     void Start()
@@ -42,16 +42,16 @@ public class CatchObject : MonoBehaviour
         }
         
 
-        _RandomText += Time.deltaTime;
+        _TextTimer += Time.deltaTime;
         // The threshold is re-rolled every frame within _ObjectTextRate ±1, so with a rate of 3 a
         // text appears after roughly 2 to 4 seconds.
-        if (_RandomText >= Random.Range(_Core.GetComponent<Cam>()._ObjectTextRate-1, _Core.GetComponent<Cam>()._ObjectTextRate+1))
+        if (_TextTimer >= Random.Range(_Core.GetComponent<Cam>()._ObjectTextRate-1, _Core.GetComponent<Cam>()._ObjectTextRate+1))
         {
             var _Temp = Instantiate(_3DText, this.transform.position + new Vector3(0, 0.7f, 0), Quaternion.identity);
             // Picks one entry at random; an empty _ObjectText array would throw here.
             _Temp.GetComponent<TextMesh>().text = _Core.GetComponent<Cam>()._ObjectText[Random.Range(0,_Core.GetComponent<Cam>()._ObjectText.Length)];   
             _Temp.GetComponent<TextMesh>().fontSize = (int)_Core.GetComponent<Cam>()._ObjectTextSize;
-            _RandomText = 0;
+            _TextTimer = 0;
         }
 	}
 
