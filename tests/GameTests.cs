@@ -9,15 +9,15 @@ using Object = UnityEngine.Object;
 // The engine's state is static: one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>The jobs of shared/JOBS.md, played on the start's scene through its events.</summary>
-public class JobsTests
+/// <summary>What the game does, played on the start's scene through its events.</summary>
+public class GameTests
 {
     static readonly string[] StartCatch = { "wait 2.1", "enter Marker(Clone) Player", "tap Marker(Clone)" };
     static readonly string[] ThrowAndHit = { "tap Creature(Clone)", "swipe Ball 0 300", "hit Creature(Clone) Ball" };
     static readonly string[] Catch = StartCatch.Concat(ThrowAndHit).Concat(ThrowAndHit).Concat(ThrowAndHit).Append("wait 2.1").ToArray();
     readonly StringWriter screen = new StringWriter();
 
-    public JobsTests()
+    public GameTests()
     {
         PlayerPrefs.DeleteAll();
         GoogleMobileAd.IsInited = GoogleMobileAd.IsInterstitialReady = false;
